@@ -57,8 +57,8 @@ namespace BriviZo
             _wfModel.SetWordComboType(wcm);
         }
         /// <summary>
-        /// A saved type is matched without regard to case, then applied through an exact-match
-        /// lookup. Any failure is swallowed, so startup never stops on bad preferences.
+        /// A saved type is matched without regard to case, then applied under the maker's own
+        /// name. Any failure is swallowed, so startup never stops on bad preferences.
         /// </summary>
         public void LoadPrefs()
         {
@@ -75,7 +75,7 @@ namespace BriviZo
                         {
                             if (String.Compare(wcm.WordFindTypeName, type, true) == 0)
                             {
-                                this.SetWordComboType(type);
+                                this.SetWordComboType(wcm.WordFindTypeName);
                                 return;
                             }
                         }

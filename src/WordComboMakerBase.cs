@@ -59,7 +59,7 @@ namespace BriviZo
         }
         public bool IsPatternSet
         {
-            get { return string.IsNullOrEmpty(_origPattern); }
+            get { return !string.IsNullOrEmpty(_origPattern); }
         }
 
         public void ResetIterator()

@@ -112,8 +112,16 @@ namespace BriviZo
             }
 
             // Math.Pow works in double. From 14 blanks up, the count is beyond the range of long,
-            // and Convert.ToInt64 throws OverflowException. Example: z--e gives 26^2 = 676.
-            _numCombos = (Convert.ToInt64(Math.Pow(_nLetters, _numBlanks) * 1));
+            // and the pattern is refused. Example: z--e gives 26^2 = 676.
+            try
+            {
+                _numCombos = (Convert.ToInt64(Math.Pow(_nLetters, _numBlanks) * 1));
+            }
+            catch (OverflowException)
+            {
+                _errorMsg = "Too many unknown letters were entered.  Enter at most 13 dashes.";
+                return PatternRequestResult.Error;
+            }
 
             StringBuilder sb = new StringBuilder();
             sb.Append("Letter pattern for Crossword: '");

@@ -129,6 +129,8 @@ namespace BriviZo
             // The worker reads _wordCombo and writes _wordsFound directly. Neither should be
             // replaced or changed while the worker is running.
             _thread = new Thread(new ThreadStart(this.StartProcessing));
+            // A background thread, so a search still running does not keep the program open.
+            _thread.IsBackground = true;
             // The worker gets a fixed en-US culture, so number formatting and string comparisons
             // do not follow the user's locale.
             _thread.CurrentCulture = new CultureInfo("en-US");

@@ -22,6 +22,7 @@ namespace JumbleKey.Tests
             public readonly ManualResetEvent Done = new ManualResetEvent(false);
             public bool Confirm = true;
             public bool Started;
+            public bool WorkerIsBackground;
             public WordFindPatternRequestEventArgs Answer;
             public PatternCompleteResult Result;
             public List<string> Words;
@@ -36,7 +37,12 @@ namespace JumbleKey.Tests
                         Controller.ConfirmedStartProcessing(e.WordFindPattern, e.WordFindType);
                 };
                 Model.WordFindProcessStartedEvent += (s, e) => Started = true;
-                Model.WordFindCalculationProgressEvent += (s, e) => { Progress.Add(e.Progress); Running.Set(); };
+                Model.WordFindCalculationProgressEvent += (s, e) =>
+                {
+                    WorkerIsBackground = Thread.CurrentThread.IsBackground;
+                    Progress.Add(e.Progress);
+                    Running.Set();
+                };
                 Model.WordFindCalculationCompletionEvent += (s, e) =>
                 {
                     Result = e.Result;
@@ -63,6 +69,12 @@ namespace JumbleKey.Tests
             Assert.Contains("act", search.Words);
             Assert.Contains("cat", search.Words);
             Assert.DoesNotContain("tca", search.Words);
+
+            // Confirmed with no pattern proposed first, the search sets the pattern itself.
+            Search direct = new Search("Word Jumble");
+            direct.Controller.ConfirmedStartProcessing("tca", "Word Jumble");
+            Assert.True(direct.Done.WaitOne(TimeSpan.FromSeconds(60)), "The search did not complete.");
+            Assert.Contains("cat", direct.Words);
         }
 
         [Fact]
@@ -82,6 +94,8 @@ namespace JumbleKey.Tests
             Search search = new Search("Crossword");
             search.Controller.ProposePatternToProcess("-----");
             Assert.True(search.Running.WaitOne(TimeSpan.FromSeconds(30)), "The search did not start.");
+            // A search left running must not keep the program open once its window is gone.
+            Assert.True(search.WorkerIsBackground);
             search.Controller.CancelProcessing();
 
             Assert.True(search.Done.WaitOne(TimeSpan.FromSeconds(30)), "The search did not stop.");
