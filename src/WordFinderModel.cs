@@ -43,8 +43,7 @@ namespace BriviZo
             spelling.ShowDialog = false;
             spelling.AlertComplete = false;
 
-            string testFile = @"en-US.dic";
-            string dicFilename = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), testFile);
+            string dicFilename = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "en-US.dic");
             spelling.Dictionary.DictionaryFile = dicFilename;
         }
 
@@ -157,13 +156,13 @@ namespace BriviZo
                 //quit if cancelled
                 if (_cancelNow)
                 {
-                    WordFindCalculationCompletionEventArgs e_0 = new WordFindCalculationCompletionEventArgs();
-                    e_0.Result = PatternCompleteResult.Cancelled;
-                    e_0.WordFindDesc = _wordCombo.WordFindTypeDesc;
-                    e_0.WordFindPattern = string.Empty;
-                    e_0.WordFindType = _wordCombo.WordFindTypeName;
-                    e_0.WordsFound = _wordsFound;
-                    if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, e_0);
+                    WordFindCalculationCompletionEventArgs cancelledArgs = new WordFindCalculationCompletionEventArgs();
+                    cancelledArgs.Result = PatternCompleteResult.Cancelled;
+                    cancelledArgs.WordFindDesc = _wordCombo.WordFindTypeDesc;
+                    cancelledArgs.WordFindPattern = string.Empty;
+                    cancelledArgs.WordFindType = _wordCombo.WordFindTypeName;
+                    cancelledArgs.WordsFound = _wordsFound;
+                    if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, cancelledArgs);
                     return;
                 }
 
@@ -181,16 +180,16 @@ namespace BriviZo
                         }
                     }
                 }
-                catch (Exception e_0)
+                catch (Exception ex)
                 {
-                    WordFindCalculationCompletionEventArgs e_1 = new WordFindCalculationCompletionEventArgs();
-                    e_1.Result = PatternCompleteResult.Error;
-                    e_1.WordFindDesc = _wordCombo.WordFindTypeDesc;
-                    e_1.WordFindPattern = string.Empty;
-                    e_1.WordFindType = _wordCombo.WordFindTypeName;
-                    e_1.WordsFound = _wordsFound;
-                    e_1.ErrorDesc = "Error reported by dictionary: " + e_0.Message;
-                    if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, e_1);
+                    WordFindCalculationCompletionEventArgs errorArgs = new WordFindCalculationCompletionEventArgs();
+                    errorArgs.Result = PatternCompleteResult.Error;
+                    errorArgs.WordFindDesc = _wordCombo.WordFindTypeDesc;
+                    errorArgs.WordFindPattern = string.Empty;
+                    errorArgs.WordFindType = _wordCombo.WordFindTypeName;
+                    errorArgs.WordsFound = _wordsFound;
+                    errorArgs.ErrorDesc = "Error reported by dictionary: " + ex.Message;
+                    if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, errorArgs);
                     return;
                 }
 
@@ -199,13 +198,12 @@ namespace BriviZo
                 {
                     // The threshold index maps to a fraction. Index 37 gives 0.37, and the value
                     // never goes above 0.99; the completion event marks the end.
-                    double folks = _nextProgIndexVal / 100.0;
-                    WordFindPatternCalcProgressEventArgs e_0 = new WordFindPatternCalcProgressEventArgs();
-                    e_0.Progress = folks;
-                    e_0.WordFindDesc = _wordCombo.WordFindTypeDesc;
-                    e_0.WordFindType = _wordCombo.WordFindTypeName;
-                    e_0.WordFindPattern = string.Empty;
-                    if (WordFindCalculationProgressEvent != null) WordFindCalculationProgressEvent(this, e_0);
+                    WordFindPatternCalcProgressEventArgs progressArgs = new WordFindPatternCalcProgressEventArgs();
+                    progressArgs.Progress = _nextProgIndexVal / 100.0;
+                    progressArgs.WordFindDesc = _wordCombo.WordFindTypeDesc;
+                    progressArgs.WordFindType = _wordCombo.WordFindTypeName;
+                    progressArgs.WordFindPattern = string.Empty;
+                    if (WordFindCalculationProgressEvent != null) WordFindCalculationProgressEvent(this, progressArgs);
                     // With fewer than 100 combinations, several thresholds are equal. This loop
                     // skips past all thresholds already reached, so each iteration gives at most
                     // one event.
@@ -220,13 +218,13 @@ namespace BriviZo
             } //end foreach
 
             //normal completion
-            WordFindCalculationCompletionEventArgs e_Complete = new WordFindCalculationCompletionEventArgs();
-            e_Complete.Result = PatternCompleteResult.CompletedOk;
-            e_Complete.WordFindDesc = _wordCombo.WordFindTypeDesc;
-            e_Complete.WordFindPattern = string.Empty;
-            e_Complete.WordFindType = _wordCombo.WordFindTypeName;
-            e_Complete.WordsFound = _wordsFound;
-            if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, e_Complete);
+            WordFindCalculationCompletionEventArgs completedArgs = new WordFindCalculationCompletionEventArgs();
+            completedArgs.Result = PatternCompleteResult.CompletedOk;
+            completedArgs.WordFindDesc = _wordCombo.WordFindTypeDesc;
+            completedArgs.WordFindPattern = string.Empty;
+            completedArgs.WordFindType = _wordCombo.WordFindTypeName;
+            completedArgs.WordsFound = _wordsFound;
+            if (WordFindCalculationCompletionEvent != null) WordFindCalculationCompletionEvent(this, completedArgs);
         }
         /// <summary>
         /// Threshold i is floor(i / 100 × total). For 676 combinations, i = 1 gives 6 and i = 50
@@ -239,8 +237,7 @@ namespace BriviZo
             _nextProgIndexVal = 0;
             for (int i = 0; i < 100; i++)
             {
-                long debug_0 = Convert.ToInt64(Math.Truncate((((double)i) / 100.0) * (double)numTotalIterations));
-                _progIndeces[i] = debug_0;
+                _progIndeces[i] = Convert.ToInt64(Math.Truncate(i / 100.0 * numTotalIterations));
             }
         }
 
