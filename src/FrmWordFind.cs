@@ -40,7 +40,7 @@ namespace BriviZo
             _model = new WordFinderModel();
             _controller = new WordComboController(_model);
             _model.WordFindTypeSetEvent += new EventHandler<WordFindEventArgsBase>(model_WordFindTypeSet);
-            _model.WordFindPatternRequentEvent += new EventHandler<WordFindPatternRequestEventArgs>(model_WordFindPatternRequent);
+            _model.WordFindPatternRequestEvent += new EventHandler<WordFindPatternRequestEventArgs>(model_WordFindPatternRequest);
             _model.WordFindProcessStartedEvent += new EventHandler<WordFindEventArgsBase>(model_WordFindProcessStarted);
             _model.WordFindCalculationProgressEvent += new EventHandler<WordFindPatternCalcProgressEventArgs>(model_WordFindCalculationProgress);
             _model.WordFindCalculationCompletionEvent += new EventHandler<WordFindCalculationCompletionEventArgs>(model_WordFindCalculationCompletion);
@@ -283,7 +283,7 @@ namespace BriviZo
             lblPatternDesc.Text = e.WordFindPatternDesc;
         }
 
-        private void model_WordFindPatternRequent(object sender, WordFindPatternRequestEventArgs e)
+        private void model_WordFindPatternRequest(object sender, WordFindPatternRequestEventArgs e)
         {
             if (e.PatternReqResult == PatternRequestResult.Error)
             {

@@ -32,7 +32,7 @@ namespace BriviZo
         private long[] _progIndeces = new long[100];
 
         public event EventHandler<WordFindEventArgsBase> WordFindTypeSetEvent;
-        public event EventHandler<WordFindPatternRequestEventArgs> WordFindPatternRequentEvent;
+        public event EventHandler<WordFindPatternRequestEventArgs> WordFindPatternRequestEvent;
         public event EventHandler<WordFindEventArgsBase> WordFindProcessStartedEvent;
         public event EventHandler<WordFindPatternCalcProgressEventArgs> WordFindCalculationProgressEvent;
         public event EventHandler<WordFindCalculationCompletionEventArgs> WordFindCalculationCompletionEvent;
@@ -98,7 +98,7 @@ namespace BriviZo
                 e.PatternRequestMsg = _wordCombo.ErrorMsg;
             }
 
-            if (this.WordFindPatternRequentEvent != null) this.WordFindPatternRequentEvent(this, e);
+            if (this.WordFindPatternRequestEvent != null) this.WordFindPatternRequestEvent(this, e);
         }
         
         /// <summary>

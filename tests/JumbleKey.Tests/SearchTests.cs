@@ -30,7 +30,7 @@ namespace JumbleKey.Tests
             public Search(string type)
             {
                 Controller = new WordComboController(Model);
-                Model.WordFindPatternRequentEvent += (s, e) =>
+                Model.WordFindPatternRequestEvent += (s, e) =>
                 {
                     Answer = e;
                     if (Confirm && e.PatternReqResult == PatternRequestResult.Ok)
