@@ -32,14 +32,14 @@ namespace BriviZo
 
             try
             {
-                Prefs sel = null;
+                Prefs prefs = null;
                 using (StreamReader sr = File.OpenText(fname))
                 {
-                    sel = (Prefs)xs.Deserialize(sr);
+                    prefs = (Prefs)xs.Deserialize(sr);
                     sr.Close();
                 }
 
-                return sel;
+                return prefs;
             }
             catch
             {

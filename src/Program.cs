@@ -14,14 +14,14 @@ namespace BriviZo
         [STAThread]
         static void Main()
         {
-            List<string> lstNeededExtended = new List<string>();
-            lstNeededExtended.Add("NetSpell.SpellChecker.dll");
-            lstNeededExtended.Add("en-US.dic");
+            List<string> lstNeededFiles = new List<string>();
+            lstNeededFiles.Add("NetSpell.SpellChecker.dll");
+            lstNeededFiles.Add("en-US.dic");
 
             // Every required file is checked before any form is created, so a missing dictionary
             // or spelling library stops startup with a message instead of failing later inside the
             // search.
-            foreach(string fileName in lstNeededExtended)
+            foreach(string fileName in lstNeededFiles)
             {
                 string fullFileName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), fileName);
                 if (!File.Exists(fullFileName))

@@ -37,7 +37,7 @@ namespace BriviZo
         /// Matching is exact and case-sensitive. The shared instance from the list is returned, not
         /// a copy.
         /// </summary>
-        protected WordComboMakerBase GetWcmCopy(string name)
+        protected WordComboMakerBase GetWordComboMaker(string name)
         {
             WordComboMakerBase retVal = null;
 
@@ -51,7 +51,7 @@ namespace BriviZo
         }
         public void SetWordComboType(string wcType)
         {
-            WordComboMakerBase wcm = GetWcmCopy(wcType);
+            WordComboMakerBase wcm = GetWordComboMaker(wcType);
             if (wcm == null) return;
 
             _wfModel.SetWordComboType(wcm);
@@ -64,13 +64,13 @@ namespace BriviZo
         {
             try
             {
-                Prefs sel = Prefs.GetLocalSavedPrefs();
-                if (sel != null)
+                Prefs prefs = Prefs.GetLocalSavedPrefs();
+                if (prefs != null)
                 {
                     // Saved names of zero or one character are treated as unset.
-                    if (sel.LastWordComboType.Length > 1)
+                    if (prefs.LastWordComboType.Length > 1)
                     {
-                        string type = sel.LastWordComboType;
+                        string type = prefs.LastWordComboType;
                         foreach (WordComboMakerBase wcm in _lstWordComboMakers)
                         {
                             if (String.Compare(wcm.WordFindTypeName, type, true) == 0)
