@@ -23,7 +23,7 @@ namespace BriviZo
         /// </summary>
         public static Prefs GetSavedPrefs(string fname)
         {
-            XmlSerializer xs = new XmlSerializer((new Prefs()).GetType());
+            XmlSerializer xs = new XmlSerializer(typeof(Prefs));
 
             if (!File.Exists(fname))
             {
@@ -71,7 +71,7 @@ namespace BriviZo
         /// </summary>
         public bool SaveToDisk(string fname)
         {
-            XmlSerializer xs = new XmlSerializer((new Prefs()).GetType());
+            XmlSerializer xs = new XmlSerializer(typeof(Prefs));
 
             try
             {

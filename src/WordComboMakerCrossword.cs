@@ -86,7 +86,7 @@ namespace BriviZo
                 return PatternRequestResult.Error;
             }
 
-            if (!(candidate.Contains("-")))
+            if (!candidate.Contains("-"))
             {
                 _errorMsg = "No 'unkown' letters were entered.  The Crossword search looks for valid words by filling in the unknown letters in your letter pattern.  Your letter pattern did not contain any unknown letters.  " + "\r\n" + "\r\n"
                     + "For example, to find a four letter word that begins with 'z' and ends with 'e', you would enter z--e.  The 'z--e' letter pattern contains two unkown letters (represented by the two dashes).  Jumble Key searches for what valid words could be constructed by substituting in letters at these positions.";
@@ -115,7 +115,7 @@ namespace BriviZo
             // and the pattern is refused. Example: z--e gives 26^2 = 676.
             try
             {
-                _numCombos = (Convert.ToInt64(Math.Pow(_nLetters, _numBlanks) * 1));
+                _numCombos = Convert.ToInt64(Math.Pow(_nLetters, _numBlanks));
             }
             catch (OverflowException)
             {

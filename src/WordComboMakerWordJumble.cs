@@ -32,7 +32,7 @@ namespace BriviZo
             int maxShift = 0;
             for (int i = _nLtrs - 2; i > -1; i--) //ignore far-right shift (always 0)
             {
-                maxShift = (_nLtrs) - 1 - i;
+                maxShift = _nLtrs - 1 - i;
                 if (_curLtrShifts[i] < maxShift)
                 {
                     _curLtrShifts[i]++;
@@ -124,7 +124,7 @@ namespace BriviZo
             _ltrs = new string[_nLtrs];
             for (int i = 0; i < _nLtrs; i++)
             {
-                _ltrs[i] = (_origPattern.Substring(i, 1));
+                _ltrs[i] = _origPattern.Substring(i, 1);
             }
 
             _jumbledIndeces = new int[_nLtrs];
@@ -139,10 +139,10 @@ namespace BriviZo
 
             // n! by repeated multiplication. For 'tca' it is 3×2×1 = 6. The long value wraps
             // silently from 21 letters up.
-            _numCombos = (long)_nLtrs;
+            _numCombos = _nLtrs;
             for (int i = _nLtrs - 1; i > 0; i--)
             {
-                _numCombos *= (((long)i));
+                _numCombos *= i;
             }
 
             StringBuilder sb = new StringBuilder();
